@@ -1,0 +1,6 @@
+namespace MeridianDevicesServer {
+    
+    
+    public partial class _Default {
+    }
+}

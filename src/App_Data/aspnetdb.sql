@@ -1,0 +1,21 @@
+CREATE TABLE Users (
+    pId char(36) PRIMARY KEY,
+    Username varchar(255) NOT NULL,
+    ApplicationName varchar(255) NOT NULL,
+    Email varchar(128),
+    Comment varchar(128),
+    Password varchar(255) NOT NULL,
+    PasswordQuestion varchar(255),
+    PasswordAnswer varchar(255),
+    IsApproved bit,
+    LastActivityDate datetime,
+    LastLoginDate datetime,
+    LastPasswordChangedDate datetime,
+    CreationDate datetime,
+    IsLockedOut bit,
+    LastLockedOutDate datetime,
+    FailedPasswordAttemptCount integer,
+    FailedPasswordAttemptWindowStart datetime,
+    FailedPasswordAnswerAttemptCount integer,
+    FailedPasswordAnswerAttemptWindowStart datetime
+);

@@ -53,9 +53,11 @@ namespace MeridianDevicesServer.Tests
         [Fact]
         public void HomeAndAboutOpenInTheMasterWithItsLinks()
         {
-            Assert.Contains("<h2>Meridian Devices Server</h2>", Open(""));
-            Assert.Contains("<h2>About</h2>", Open("About.aspx"));
-            foreach (var page in new[] { Open(""), Open("About.aspx") })
+            var home = Open("");
+            var about = Open("About.aspx");
+            Assert.Contains("<h2>Meridian Devices Server</h2>", home);
+            Assert.Contains("<h2>About</h2>", about);
+            foreach (var page in new[] { home, about })
             {
                 Assert.Contains("href=\"Default.aspx\">Home</a>", page);
                 Assert.Contains("href=\"About.aspx\">About</a>", page);

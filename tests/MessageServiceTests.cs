@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security;
 using System.Xml.Linq;
 using OrderPrintingServer;
 using DeviceMessageServer;
@@ -44,7 +43,7 @@ namespace MeridianDevicesServer.Tests
         {
             using (OrderPrintingStandIn.Open(http: false))
             {
-                var response = Soap("SendMessage", "<xmlMessage>" + SecurityElement.Escape("<order id=\"7\"/>") + "</xmlMessage>");
+                var response = Soap("SendMessage", "<xmlMessage>&lt;order id=\"7\"/&gt;</xmlMessage>");
                 Assert.Equal("Printer received SendMessage: <order id=\"7\"/>", Result(response, "SendMessage"));
             }
         }

@@ -12,6 +12,15 @@ namespace Microsoft.ServiceBus
     public class NetTcpRelayBinding : NetTcpBinding
     {
         public NetTcpRelayBinding() : base(SecurityMode.None) { }
+
+        // Mono's NetTcpBinding adds a transaction flow element whose channel factory leaves a TransactionScope on the
+        // calling thread and completes it at Close, which breaks the thread's later use of System.Transactions.
+        public override BindingElementCollection CreateBindingElements()
+        {
+            var elements = base.CreateBindingElements();
+            elements.Remove<TransactionFlowBindingElement>();
+            return elements;
+        }
     }
 
     public static class ServiceBusEnvironment

@@ -29,6 +29,7 @@ namespace MeridianDevicesServer
     {
         static string _lock = "lock";
         private static IOrderPrintingService _tcpOrderPrintingService;
+        private static ChannelFactory<IOrderPrintingService> _tcpOrderPrintingFactory;
         private static MeridianDevicesServer.OrderPrintingService.IOrderPrintingService _OrderPrintingService;
 
         public string DispatchMessage(string xmlMessage, string serverID)
@@ -48,6 +49,7 @@ namespace MeridianDevicesServer
                                                                                                           sid)));
 
                     factory.Endpoint.Behaviors.Add(new TransportClientEndpointBehavior { TokenProvider = TokenProvider.CreateSharedAccessSignatureTokenProvider("RootManageSharedAccessKey", "YOUR_SHARED_ACCESS_KEY") });
+                    using (factory)
                     using (var proxy = factory.CreateChannel())
                     {
                         if (proxy.State == CommunicationState.Faulted)
@@ -77,6 +79,8 @@ namespace MeridianDevicesServer
                 }
                 catch (CommunicationObjectFaultedException)
                 {
+                    ((ICommunicationObject)_tcpOrderPrintingService).Abort();
+                    _tcpOrderPrintingFactory.Abort();
                     _tcpOrderPrintingService = null;
                     //Try again
                     try
@@ -109,7 +113,8 @@ namespace MeridianDevicesServer
                     //1) Create a .Net channel object:
                     var address = new EndpointAddress("net.tcp://localhost:8001/OrderPrintingService");
 
-                    _tcpOrderPrintingService = new ChannelFactory<IOrderPrintingService>(binding, address).CreateChannel();
+                    _tcpOrderPrintingFactory = new ChannelFactory<IOrderPrintingService>(binding, address);
+                    _tcpOrderPrintingService = _tcpOrderPrintingFactory.CreateChannel();
                 }
                 return _tcpOrderPrintingService;
             }

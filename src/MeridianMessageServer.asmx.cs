@@ -38,15 +38,13 @@ namespace MeridianDevicesServer
             {
                 try
                 {
-                    string sid = serverID;
-
                     var factory = new ChannelFactory<IDeviceMessageServerChannel>(new NetTcpRelayBinding(),
 
                                                                                  new EndpointAddress(
                                                                                      ServiceBusEnvironment.
                                                                                          CreateServiceUri("sb",
                                                                                                           "examplerelay",
-                                                                                                          sid)));
+                                                                                                          serverID)));
 
                     factory.Endpoint.Behaviors.Add(new TransportClientEndpointBehavior { TokenProvider = TokenProvider.CreateSharedAccessSignatureTokenProvider("RootManageSharedAccessKey", "YOUR_SHARED_ACCESS_KEY") });
                     using (factory)
@@ -57,8 +55,7 @@ namespace MeridianDevicesServer
                             proxy.Abort();
                             proxy.Open(new TimeSpan(0, 1, 0));
                         }
-                        var reply = proxy.SendMessage(xmlMessage);
-                        return reply;
+                        return proxy.SendMessage(xmlMessage);
                     }
                 }
                 catch (Exception)
@@ -74,8 +71,7 @@ namespace MeridianDevicesServer
             {
                 try
                 {
-                    var reply = tcpOrderPrintingService.SendMessage(xmlMessage);
-                    return reply;
+                    return tcpOrderPrintingService.SendMessage(xmlMessage);
                 }
                 catch (CommunicationObjectFaultedException)
                 {
@@ -85,8 +81,7 @@ namespace MeridianDevicesServer
                     //Try again
                     try
                     {
-                        var reply = tcpOrderPrintingService.SendMessage(xmlMessage);
-                        return reply;
+                        return tcpOrderPrintingService.SendMessage(xmlMessage);
                     }
                     catch (Exception)
                     {
